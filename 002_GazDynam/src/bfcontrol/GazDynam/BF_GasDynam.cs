@@ -146,6 +146,100 @@ namespace GazDynam
 		{j++; if(j<1) return -1; if(j>=z.Length) return double.PositiveInfinity;
 		return z[j]*rg;}
 		
+		//расчет газодинамики печи: сетка, порозность, сход шихты, газ, давление, температуры
+		public void Calculate()
+		{
+			int i,j,it,pass;
+			const int npass=30, nit=3000;
+			double dltps,dltom,dltpg,dlttg,dlttm,dlt=1d;
+			Reset();
+			SETKA1(rr,rk,rg,hk,hh,hr,hz,hg,bf);
+			//размеры в долях радиуса горна
+			dk_1=dk/rg; dl_1=dl/rg;
+			rkog_1=rkog/rg; zkog_1=zkog/rg; dlkog_1=dlkog/rg;
+			//порозность слоя
+			if(UseKog) POROZ1_KOG(dl_1,akf,rkog_1,zkog_1,dlkog_1);
+			else POROZ1(dl_1,akf);
+			//масштабы и критерии подобия
+			double v0=q0/(Math.PI*rg*rg);
+			re=ro0*v0*rg/mu0;
+			eu=p0/(ro0*v0*v0);
+			pek=ro0*cv0*v0*rg/lmd0;
+			f=6d*(1d-0.4d)*rg*rg/(dk*dk*form);
+			double X=qm/(rom0*Math.PI*rg*rg*v0);//расход шихты
+			//начальные поля (давление в долях p0, температуры в долях 273 К)
+			double tgf=(tg0+273d)/273d, tmk=(tm0+273d)/273d;
+			for(j=1;j<=jk;j++)
+				for(i=1;i<=ir;i++)
+			{
+				pg[i,j]=1d; tg[i,j]=tgf; tm[i,j]=tmk;
+				ro[i,j]=pg[i,j]*(p0/101325d)/tg[i,j];
+				mu[i,j]=Math.Pow(tg[i,j],0.7);
+				rom[i,j]=rom0/ro0;
+				if(j>=jfv) ps[i,j]=1d-Math.Pow(r[i]/r[ik[j]],2);
+				else ps[i,j]=1d;
+				om[i,j]=0; vr[i,j]=0; vz[i,j]=0;
+			}
+			//сход шихты
+			PSIM();
+			VELM1(X);
+			//скорость дутья в фурмах
+			double vf0=4d/(nf*df_1*df_1*ro[ik[jf],jf]);
+			Grusl1(vf0);
+			VELG1();
+			Grusl1(vf0);
+			double[,] tgp=new double[ir+1,jk+1], pgp=new double[ir+1,jk+1];
+			pass=0;
+			while(pass<npass && dlt>=1e-3)
+			{
+				pass++;
+				Array.Copy(tg,tgp,tg.Length); Array.Copy(pg,pgp,pg.Length);
+				//газ: функция тока и вихрь
+				for(it=0;it<nit;it++)
+				{
+					PSKF1(); PSI1(dz1,out dltps);
+					VELG1(); Grusl1(vf0);
+					Omkf1(); Omega1(dz2,out dltom);
+					if(dltps<dpsi*dz1 && dltom<dom*dz2) break;
+				}
+				//давление
+				PGKF1();
+				for(it=0;it<nit;it++)
+				{
+					Pres(dz3,out dltpg);
+					if(dltpg<dpg) break;
+				}
+				//температуры: шихта на колошнике, газ в фурменном очаге
+				for(i=1;i<=ik[jk];i++) tm[i,jk]=tmk;
+				for(j=jfn;j<=jfv;j++) {tg[ik[jf],j]=tgf; tm[ik[jf],j]=0.95*tgf;}
+				for(it=0;it<nit;it++)
+				{
+					TGKF1(); TG1(dz4,out dlttg);
+					TMKF1(); TM1(dz5,out dlttm);
+					if(dlttg<dtg && dlttm<dtg) break;
+				}
+				//свойства газа по новым температуре и давлению, относительное изменение за проход
+				dlt=0;
+				for(j=1;j<=jk;j++)
+					for(i=1;i<=ir;i++)
+				{
+					ro[i,j]=pg[i,j]*(p0/101325d)/tg[i,j];
+					mu[i,j]=Math.Pow(tg[i,j],0.7);
+					dlt=Math.Max(dlt,Math.Max(Math.Abs((tg[i,j]-tgp[i,j])/tg[i,j]),Math.Abs((pg[i,j]-pgp[i,j])/pg[i,j])));
+				}
+				progress=(double)pass/npass;
+			}
+			progress=1d;
+			//результат: средние температура и давление газа на колошнике
+			double tgk=0, pgk=0;
+			for(i=1;i<=ik[jk];i++) {tgk+=tg[i,jk]; pgk+=pg[i,jk];}
+			tgk=tgk/ik[jk]*273d-273d; pgk=pgk/ik[jk]*p0;
+			output=new string[]{
+				(dlt<1e-3?"Расчет сошелся, проходов: ":"Расчет не сошелся, проходов: ")+pass,
+				"Средняя температура газа на колошнике: "+tgk.ToString("F0")+" °C",
+				"Среднее давление газа на колошнике: "+pgk.ToString("F0")+" Па"};
+		}
+		
 		private void Pres(double dz3, out double dltpg)//переписано
 		{
 			int i,j;

@@ -345,6 +345,7 @@ namespace BlastFurnaceGraphics
         {
             this.Invalidate();
             panel1.Invalidate();
+            splitContainer1.Panel2.Invalidate(); // легенда
             this.Update();
         }
 

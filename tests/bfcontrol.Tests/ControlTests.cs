@@ -135,13 +135,17 @@ public class ControlTests
 		{
 			BlastFurnaceControl c = Ui.Furnace(f);
 			int legend = Ui.PictureWidth(c) + 4;
+			Panel p2 = Ui.Find<SplitContainer>(c, "splitContainer1").Panel2;
+			int painted = 0;
+			p2.Paint += delegate { painted++; };
 			c.AddArea(Zone(Color.Red, BF_AreaPosition.LEFT, BF_AreaStyle.FILLED, 1));
 			c.AddDiagram(Diagram(Color.Blue, BF_AreaPosition.LEFT, 15, 0, 4));
 			FlowLinesDiagram fl = new FlowLinesDiagram(2, 2);
 			fl.LineColor = Color.Lime;
 			c.AddFlowLineDiagram(fl);
+			Application.DoEvents();
+			Assert.True(painted > 0);
 			Bitmap b = Ui.Image(c);
-			Panel p2 = Ui.Find<SplitContainer>(c, "splitContainer1").Panel2;
 			Bitmap panel = new Bitmap(p2.Width, p2.Height);
 			p2.DrawToBitmap(panel, new Rectangle(0, 0, p2.Width, p2.Height));
 			foreach (Color col in new[] { Color.Red, Color.Blue, Color.Lime })

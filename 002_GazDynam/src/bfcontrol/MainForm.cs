@@ -33,7 +33,7 @@ namespace GazDynam
 		}
 		
 		//геометрия печи по профилю решателя (диаметры - удвоенные радиусы, фурмы от верха горна)
-		public static BlastFurnaceGeometry GetGeometry(BF_GasDynam g)
+		private static BlastFurnaceGeometry GetGeometry(BF_GasDynam g)
 		{
 			BlastFurnaceGeometry geom=new BlastFurnaceGeometry();
 			geom.D_Kolosh=2*g.RK; geom.D_Rasp=2*g.RR; geom.D_Hearth=2*g.RG;
@@ -43,7 +43,7 @@ namespace GazDynam
 		}
 		
 		//линии тока газа по рассчитанному полю скоростей
-		public static FlowLinesDiagram GetFlowLines(BF_GasDynam g)
+		private static FlowLinesDiagram GetFlowLines(BF_GasDynam g)
 		{
 			FlowLinesDiagram d=new FlowLinesDiagram(BF_GasDynam.ir,BF_GasDynam.jk);
 			for(int i=0;i<BF_GasDynam.ir;i++) d.x[i]=(float)g.GetR(i);

@@ -71,10 +71,9 @@ public class ControlTests
 			int axis = Ui.PictureWidth(c) / 2;
 			Bitmap b = Ui.Image(c);
 
-			// на рисунке, без легенды справа
-			List<Point> red = Ui.Points(b, Color.Red).Where(p => p.X < axis * 2).ToList();
-			List<Point> blue = Ui.Points(b, Color.Blue).Where(p => p.X < axis * 2).ToList();
-			List<Point> lime = Ui.Points(b, Color.Lime).Where(p => p.X < axis * 2).ToList();
+			List<Point> red = Ui.Picture(b, c, Color.Red);
+			List<Point> blue = Ui.Picture(b, c, Color.Blue);
+			List<Point> lime = Ui.Picture(b, c, Color.Lime);
 			Assert.NotEmpty(red);
 			Assert.All(red, p => Assert.True(p.X < axis));
 			Assert.All(blue, p => Assert.True(p.X > axis));
@@ -116,9 +115,9 @@ public class ControlTests
 			c.AddDiagram(Diagram(Color.Blue, BF_AreaPosition.RIGHT, 10, 4, 8));
 			c.AddDiagram(Diagram(Color.Lime, BF_AreaPosition.SYMMETRIC, 20, 4, 8));
 			Bitmap b = Ui.Image(c);
-			List<Point> red = Ui.Points(b, Color.Red).Where(p => p.X < axis * 2).ToList();
-			List<Point> blue = Ui.Points(b, Color.Blue).Where(p => p.X < axis * 2).ToList();
-			List<Point> lime = Ui.Points(b, Color.Lime).Where(p => p.X < axis * 2).ToList();
+			List<Point> red = Ui.Picture(b, c, Color.Red);
+			List<Point> blue = Ui.Picture(b, c, Color.Blue);
+			List<Point> lime = Ui.Picture(b, c, Color.Lime);
 			Assert.All(red, p => Assert.True(p.X < axis));
 			Assert.All(blue, p => Assert.True(p.X > axis));
 			Assert.Contains(lime, p => p.X < axis);

@@ -40,7 +40,7 @@ public class SolverTests
 			BlastFurnaceControl c = Ui.Furnace(f);
 			Button calc = Ui.Find<Button>(f, "btnCalc");
 			int axis = Ui.PictureWidth(c) / 2;
-			List<Point> before = Ui.Points(Ui.Image(c), Color.Black).Where(p => p.X < axis * 2).ToList();
+			List<Point> before = Ui.Picture(Ui.Image(c), c, Color.Black);
 			int top = before.Min(p => p.Y), bottom = before.Max(p => p.Y), third = (bottom - top) / 3;
 
 			calc.PerformClick();
@@ -60,7 +60,7 @@ public class SolverTests
 			Assert.Equal((float)g.vr[4, 31], d.vx[3, 30]);
 
 			// новые линии в верхней и нижней трети печи, по обе стороны оси
-			List<Point> after = Ui.Points(Ui.Image(c), Color.Black).Where(p => p.X < axis * 2).ToList();
+			List<Point> after = Ui.Picture(Ui.Image(c), c, Color.Black);
 			Func<List<Point>, int, int, bool, int> count = (pts, y0, y1, left) => pts.Count(p => p.Y >= y0 && p.Y < y1 && (p.X < axis) == left);
 			foreach (bool left in new[] { true, false })
 			{

@@ -69,6 +69,12 @@ static class Ui
 		return res;
 	}
 
+	// Точки заданного цвета на рисунке печи, без легенды справа
+	public static List<Point> Picture(Bitmap b, BlastFurnaceControl c, Color col)
+	{
+		return Points(b, col).Where(p => p.X < PictureWidth(c)).ToList();
+	}
+
 	// Отвечает по очереди на модальные окна, которые открывает действие; лишние закрывает
 	public static List<Form> Answer(Action open, params Action<Form>[] answers)
 	{

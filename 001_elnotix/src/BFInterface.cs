@@ -34,8 +34,9 @@ namespace BlastFurnaceGraphics
             }
             set
             {
+                BF_AreaPoint[] v = value.ToArray();
                 points.Clear();
-                points.AddRange(value);
+                points.AddRange(v);
             }
         }
         
@@ -257,6 +258,7 @@ namespace BlastFurnaceGraphics
             b.Dispose();
             p.Dispose();
             fb.Dispose();
+            sf.Dispose();
 
         }
 

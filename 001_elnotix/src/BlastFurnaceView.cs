@@ -479,6 +479,7 @@ namespace BlastFurnaceGraphics
 
 
                 B.Dispose();
+                p.Dispose();
             }
 
             if ((ar.Position == BF_AreaPosition.RIGHT) || (ar.Position == BF_AreaPosition.SYMMETRIC))
@@ -518,7 +519,9 @@ namespace BlastFurnaceGraphics
                 }
 
                 B.Dispose();
+                p.Dispose();
             } 
+            p_pen.Dispose();
         }
 
         //вывести эпюру без интерполяции, соединяя точки прямыми линиями

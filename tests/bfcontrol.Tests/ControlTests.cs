@@ -65,7 +65,9 @@ public class ControlTests
 		using (MainForm f = Ui.Open())
 		{
 			BlastFurnaceControl c = Ui.Furnace(f);
-			c.AddArea(Zone(Color.Red, BF_AreaPosition.LEFT, BF_AreaStyle.FILLED, 1));
+			BF_Area left = Zone(Color.Red, BF_AreaPosition.LEFT, BF_AreaStyle.FILLED, 1);
+			left.Points = left.Points; // список точек, присвоенный самому себе, сохраняется
+			c.AddArea(left);
 			c.AddArea(Zone(Color.Blue, BF_AreaPosition.RIGHT, BF_AreaStyle.LINE, 1));
 			c.AddArea(Zone(Color.Lime, BF_AreaPosition.SYMMETRIC, BF_AreaStyle.DOT_LINE, 6));
 			int axis = Ui.PictureWidth(c) / 2;

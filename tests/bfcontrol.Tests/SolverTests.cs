@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BlastFurnaceGraphics;
 using GazDynam;
@@ -115,5 +116,27 @@ public class SolverTests
 		Assert.StartsWith("Расчет сошелся", g.output[0]);
 		Assert.Contains(Enumerable.Range(1, jk).SelectMany(j => Enumerable.Range(1, g.ik[j]).Select(i => g.eps[i, j])), e => e == 0.2);
 		NoNaNInActiveCells(g);
+	}
+
+	[Fact]
+	public void StreamLine_DrawLine_InItsColourAndWidthInsideRectangle_EndsOnReversingField()
+	{
+		FlowLinesDiagram d = new FlowLinesDiagram(7, 7);
+		for (int i = 0; i < 7; i++) { d.x[i] = i; d.y[i] = i; }
+		for (int i = 0; i < 7; i++) for (int j = 0; j < 7; j++) d.vy[i, j] = 1;
+		d.LineColor = Color.Red; d.LineWidth = 3;
+		// линия своего цвета и толщины, внутри прямоугольника, верх которого не в нуле
+		Rectangle rect = new Rectangle(0, 100, 300, 100);
+		Bitmap b = new Bitmap(300, 300);
+		using (Graphics g = Graphics.FromImage(b)) d.DrawLine(g, rect, 3, 0, true);
+		List<Point> red = Ui.Points(b, Color.Red);
+		Assert.NotEmpty(red);
+		Assert.True(red.Select(p => p.X).Distinct().Count() >= 3);
+		Assert.All(red, p => Assert.InRange(p.Y, rect.Top, rect.Bottom));
+
+		// скорость меняет знак между соседними строками: построение линии заканчивается
+		for (int i = 0; i < 7; i++) for (int j = 0; j < 7; j++) d.vy[i, j] = j % 2 == 0 ? 1 : -1;
+		Task t = Task.Run(() => { using (Graphics g = Graphics.FromImage(new Bitmap(300, 300))) d.DrawLine(g, rect, 3, 0, true); });
+		Assert.True(t.Wait(10000));
 	}
 }

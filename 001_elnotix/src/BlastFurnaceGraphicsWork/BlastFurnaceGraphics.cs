@@ -132,6 +132,7 @@ namespace BlastFurnaceGraphics
             g.DrawString(this.Name, f, b, rc, fmt);
             p.Dispose();
             b.Dispose();
+            fmt.Dispose();
         }
         public float MeasureLegendaItemHeight(Graphics g, Rectangle rc)
         {
@@ -250,10 +251,8 @@ namespace BlastFurnaceGraphics
         public static BFV_Settings LoadData(string file)
         {
             SoapFormatter format = new SoapFormatter();
-            Stream s = File.OpenRead(file);
-            BFV_Settings diag = (BFV_Settings)format.Deserialize(s);
-            s.Close();
-            return diag;
+            using (Stream s = File.OpenRead(file))
+                return (BFV_Settings)format.Deserialize(s);
         }
     }
 }

@@ -132,7 +132,7 @@ namespace BlastFurnaceGraphics
             float yMax = y.Length > 0 ? y[y.Length - 1] : float.NaN;
             PointF pt1 = new PointF();
             PointF pt2 = new PointF();
-            g.TranslateTransform(0,rect.Height);
+            g.TranslateTransform(0,rect.Top + rect.Bottom);
             g.ScaleTransform(1 , -1);
             int nn = 0;
             System.Collections.Generic.List<PointF> l = new System.Collections.Generic.List<PointF>();
@@ -187,9 +187,14 @@ namespace BlastFurnaceGraphics
                 A = x1;
                 B = y1;
                 l.Add(pt2);
+                if (l.Count > 200) break;
             }
             if (l.Count >= 4)
-                g.DrawCurve(Pens.Black, l.ToArray());
+            {
+                Pen pen = new Pen(LineColor, LineWidth);
+                g.DrawCurve(pen, l.ToArray());
+                pen.Dispose();
+            }
             g.ResetTransform();
         }
         public float MeasureLegendaItemHeight(Graphics g,Rectangle rc)
@@ -219,6 +224,7 @@ namespace BlastFurnaceGraphics
             g.DrawString(Name, f, b, rc, s);
 			p.Dispose();
             b.Dispose();
+            s.Dispose();
         }
 
      }

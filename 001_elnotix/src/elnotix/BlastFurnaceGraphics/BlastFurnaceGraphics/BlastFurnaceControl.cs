@@ -388,9 +388,8 @@ namespace BlastFurnaceGraphics
         /// <param name="path">файл должен иметь расширение png</param>
         public void SaveToFile(string path)
         {
-            Image img = GetImage();
-            img.Save(path, ImageFormat.Png);
-            img.Dispose();
+            using (Image img = GetImage())
+                img.Save(path, ImageFormat.Png);
         }
 
 
@@ -415,6 +414,7 @@ namespace BlastFurnaceGraphics
         {
             dlgAbout ab = new dlgAbout();
             ab.ShowDialog(this.FindForm());
+            ab.Dispose();
 
         }
 
@@ -483,6 +483,7 @@ namespace BlastFurnaceGraphics
         {
             dlgSettings dlg = new dlgSettings();
             dlg.ShowDialog(this.FindForm());
+            dlg.Dispose();
 
             try
             {

@@ -38,7 +38,7 @@ namespace BlastFurnaceGraphics
                 areas[i].DrawLegendaItem(g, r);
                 r.Y += height;
 
-                if (r.Bottom > rect.Height)
+                if (r.Bottom > rect.Bottom)
                 {
                     r.Y = rect.Y;
                     r.X += width;
@@ -55,7 +55,7 @@ namespace BlastFurnaceGraphics
                 diagrams[i].DrawLegendaItem(g, r);
                 r.Y += height;
 
-                if (r.Bottom > rect.Height)
+                if (r.Bottom > rect.Bottom)
                 {
                     r.Y = rect.Y;
                     r.X += width;
@@ -73,7 +73,7 @@ namespace BlastFurnaceGraphics
                 flowlines[i].DrawLegendaItem(g, r);
                 r.Y += height;
 
-                if (r.Bottom > rect.Height)
+                if (r.Bottom > rect.Bottom)
                 {
                     r.Y = rect.Y;
                     r.X += width;

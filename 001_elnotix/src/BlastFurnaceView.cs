@@ -32,8 +32,6 @@ namespace BlastFurnaceGraphics
         //масштаб
         protected float factor;
 
-        private float a;
-
         //=====================
         // конструкторы
         //=====================
@@ -121,28 +119,22 @@ namespace BlastFurnaceGraphics
         protected PointF FromImageToWnd(PointF pt)
         {
             PointF tmp_pt = new PointF();
-            tmp_pt.X = (float)x_pos + pt.X * factor;
-            tmp_pt.Y = (float)y_pos + pt.Y * factor;
+            tmp_pt.X = x_pos + pt.X * factor;
+            tmp_pt.Y = y_pos + pt.Y * factor;
             return tmp_pt;
         }
 
         //перевод из математической системы координат в координаты окна
         protected PointF FromMathToWnd(PointF pt, float wi, float hi, bool from_furm)
         {
-            PointF tmp_pt, tmp_pt2;
-            tmp_pt = FromMathToImage(pt, wi, hi, from_furm);
-            tmp_pt2 = FromImageToWnd(tmp_pt);
-            return tmp_pt2;
+            return FromImageToWnd(FromMathToImage(pt, wi, hi, from_furm));
         }
 
         //перевод из математической системы координат в координаты окна
         //с отражением по вертикали
         protected PointF FromMathToWndInverse(PointF pt, float wi, float hi, bool from_furm)
         {
-            PointF tmp_pt, tmp_pt2;
-            tmp_pt = FromMathToImageInverse(pt, wi, hi, from_furm);
-            tmp_pt2 = FromImageToWnd(tmp_pt);
-            return tmp_pt2;
+            return FromImageToWnd(FromMathToImageInverse(pt, wi, hi, from_furm));
         }
 
         //перевод размера из окна в размер соответствующий размерам получающейся картинки
@@ -153,29 +145,26 @@ namespace BlastFurnaceGraphics
 
         protected PointF GetExtrapolationPointOnShaft(PointF[] pts)
         {
-            PointF[] org_pts = new PointF[pts.Length];
-            pts.CopyTo(org_pts, 0);
-
             PointF pt = new PointF();
 
-            if (org_pts.Length >= 3)
+            if (pts.Length >= 3)
             {
                 float xc, yc;
 
-                xc = org_pts[0].X;
-                yc = org_pts[0].Y;
+                xc = pts[0].X;
+                yc = pts[0].Y;
 
                 float xk, yk;
 
-                xk = org_pts[1].X;
-                yk = org_pts[1].Y;
+                xk = pts[1].X;
+                yk = pts[1].Y;
 
                 if (xk != xc)
                 {
                     float xl, yl;
 
-                    xl = org_pts[2].X;
-                    yl = org_pts[2].Y;
+                    xl = pts[2].X;
+                    yl = pts[2].Y;
 
                     //a* (xc*xc) + b * xc + c = yc;
                     //a* (xk*xk) + b * xk + c = yk;
@@ -205,7 +194,7 @@ namespace BlastFurnaceGraphics
                     else
                         x1 = (tan - b - (float)(Math.Sqrt(d))) / (2 * a);
 
-                    pt = new PointF((float)x1, (float)(tan * x1 + y0));
+                    pt = new PointF(x1, tan * x1 + y0);
                 }
             }
 
@@ -215,26 +204,23 @@ namespace BlastFurnaceGraphics
         //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с овального борта и горна 
         protected PointF GetExtrapolationPointOnRaspar(PointF[] pts)
         {
-            PointF[] org_pts = new PointF[pts.Length];
-            pts.CopyTo(org_pts, 0);
-
             PointF pt = new PointF();
 
-            if (org_pts.Length >= 3)
+            if (pts.Length >= 3)
             {
                 float xc, yc;
-                xc = org_pts[0].X;
-                yc = org_pts[0].Y;
+                xc = pts[0].X;
+                yc = pts[0].Y;
                 float xk, yk; //координаты ближайшей точки к оси
-                xk = org_pts[1].X;
-                yk = org_pts[1].Y;
+                xk = pts[1].X;
+                yk = pts[1].Y;
 
                 if (xk != xc)
                 {
 
                     float xl, yl; //координаты крайней точки
-                    xl = org_pts[2].X;
-                    yl = org_pts[2].Y;
+                    xl = pts[2].X;
+                    yl = pts[2].Y;
 
                     //a* (xc*xc) + b * xc + c = yc;
                     //a* (xk*xk) + b * xk + c = yk;
@@ -260,26 +246,23 @@ namespace BlastFurnaceGraphics
         //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с овального борта и горна 
         protected PointF GetExtrapolationPointOnBorder(PointF[] pts)
         {
-            PointF[] org_pts = new PointF[pts.Length];
-            pts.CopyTo(org_pts, 0);
-
             PointF pt = new PointF();
 
-            if (org_pts.Length >= 3)
+            if (pts.Length >= 3)
             {
                 float xc, yc;
-                xc = org_pts[0].X;
-                yc = org_pts[0].Y;
+                xc = pts[0].X;
+                yc = pts[0].Y;
                 float xk, yk; //координаты ближайшей точки к оси
-                xk = org_pts[1].X;
-                yk = org_pts[1].Y;
+                xk = pts[1].X;
+                yk = pts[1].Y;
 
                 if (xk != xc)
                 {
 
                     float xl, yl; //координаты крайней точки
-                    xl = org_pts[2].X;
-                    yl = org_pts[2].Y;
+                    xl = pts[2].X;
+                    yl = pts[2].Y;
 
                     //a* (xc*xc) + b * xc + c = yc;
                     //a* (xk*xk) + b * xk + c = yk;
@@ -305,7 +288,7 @@ namespace BlastFurnaceGraphics
                     else
                         x1 = (tan - b + (float)(Math.Sqrt(d))) / (2 * a);
 
-                    pt = new PointF((float)x1, (float)(tan * x1 + yc1));
+                    pt = new PointF(x1, tan * x1 + yc1);
 
                     if (pt.Y > (float)(geom.H_Zapl + geom.h_furm))
                     {
@@ -326,31 +309,28 @@ namespace BlastFurnaceGraphics
 
         protected PointF GetExtrapolationPointOnAxis(PointF[] pts)
         {
-            PointF[] org_pts = new PointF[pts.Length];
-            pts.CopyTo(org_pts, 0);
-
-            int org_pts_count = org_pts.Length;
+            int pts_count = pts.Length;
 
             PointF pt = new PointF();
 
-            if (org_pts.Length >= 3)
+            if (pts.Length >= 3)
             {
                 float xc, yc;
 
-                xc = org_pts[org_pts_count - 1].X;
-                yc = org_pts[org_pts_count - 1].Y;
+                xc = pts[pts_count - 1].X;
+                yc = pts[pts_count - 1].Y;
 
                 float xk, yk;
 
-                xk = org_pts[org_pts_count - 2].X;
-                yk = org_pts[org_pts_count - 2].Y;
+                xk = pts[pts_count - 2].X;
+                yk = pts[pts_count - 2].Y;
 
                 if (xk != xc)
                 {
                     float xl, yl;
 
-                    xl = org_pts[org_pts_count - 3].X;
-                    yl = org_pts[org_pts_count - 3].Y;
+                    xl = pts[pts_count - 3].X;
+                    yl = pts[pts_count - 3].Y;
 
                     //a* (xc*xc) + b * xc + c = yc;
                     //a* (xk*xk) + b * xk + c = yk;
@@ -389,7 +369,7 @@ namespace BlastFurnaceGraphics
                 if (down_pts.Length >= 3)
                 {
                     PointF[] tmp = new PointF[down_pts.Length + 1];
-                    down_pts.CopyTo(tmp, 0); //writes the elements of the current one-dimensional array to the specified one-dimensional array, starting at the specified destination array index
+                    down_pts.CopyTo(tmp, 0);
 
                     tmp[i] = GetExtrapolationPointOnAxis(down_pts);
 
@@ -430,7 +410,7 @@ namespace BlastFurnaceGraphics
             if (i <= 0)
                 return;
 
-            PointF[] japy = new PointF[i];
+            PointF[] upper_rev = new PointF[i];
 
             PointF[] p1 = new PointF[i];
             PointF[] p2 = new PointF[i];
@@ -452,11 +432,11 @@ namespace BlastFurnaceGraphics
 
                 for (i = 0; i < down_pts.Length; i++)
                 {
-                    japy[i] = p2[(down_pts.Length - 1) - i];
+                    upper_rev[i] = p2[(down_pts.Length - 1) - i];
                 }
 
                 p = new GraphicsPath();
-                p.AddCurve(japy);
+                p.AddCurve(upper_rev);
                 p.AddLine(p2[0], p1[0]);
                 p.AddCurve(p1);
                 if ((ar.Style == BF_AreaStyle.FILLED) || (ar.Position != BF_AreaPosition.SYMMETRIC)) p.CloseFigure();
@@ -492,11 +472,11 @@ namespace BlastFurnaceGraphics
 
                 for (i = 0; i < down_pts.Length; i++)
                 {
-                    japy[i] = p2[(down_pts.Length - 1) - i];
+                    upper_rev[i] = p2[(down_pts.Length - 1) - i];
                 }
 
                 p = new GraphicsPath();
-                p.AddCurve(japy);
+                p.AddCurve(upper_rev);
                 p.AddLine(p2[0], p1[0]);
                 p.AddCurve(p1);
                 if ((ar.Style == BF_AreaStyle.FILLED) || (ar.Position != BF_AreaPosition.SYMMETRIC)) p.CloseFigure();
@@ -613,7 +593,7 @@ namespace BlastFurnaceGraphics
         //вывести линии тока дискретного векторного графика
         public void DrawFlowLine(FlowLinesDiagram dg, Graphics g, float wi, float hi, float x0, float y0, bool dir)
         {
-            float xa, ya, x_new, y_new, a, b, nrm, vx, vy, pvx, pvy, ea_y, qa_x;
+            float xa, ya, x_new, y_new, a, b, nrm, vx, vy, pvx, pvy, ix, iy;
 
             PointF pt = new PointF(), pt1 = new PointF(), pt_im;
             List<PointF> points = new List<PointF>(), points_im = new List<PointF>();
@@ -634,14 +614,14 @@ namespace BlastFurnaceGraphics
 
             while (true)
             {
-                ea_y = dg.IndexFromX(xa);
-                qa_x = dg.IndexFromY(ya);
+                ix = dg.IndexFromX(xa);
+                iy = dg.IndexFromY(ya);
 
-                if (Single.IsNaN(ea_y) || Single.IsInfinity(ea_y) || Single.IsNaN(qa_x) || Single.IsInfinity(qa_x))
+                if (Single.IsNaN(ix) || Single.IsInfinity(ix) || Single.IsNaN(iy) || Single.IsInfinity(iy))
                     break;
 
-                vx = dg.GetVX(ea_y, qa_x);
-                vy = dg.GetVY(ea_y, qa_x);
+                vx = dg.GetVX(ix, iy);
+                vy = dg.GetVY(ix, iy);
 
                 if (!dir)
                 {
@@ -652,32 +632,32 @@ namespace BlastFurnaceGraphics
                 if ((vx == 0 && vy == 0) || (Single.IsNaN(vx) || Single.IsInfinity(vx) || Single.IsNaN(vy) || Single.IsInfinity(vy)))
                     break;
 
-                nrm = (float)(Math.Sqrt((double)((vx * vx) + (vy * vy))));
+                nrm = (float)Math.Sqrt(vx * vx + vy * vy);
 
                 a = vx / nrm;
                 b = vy / nrm;
 
                 if (vx < 0)
-                    pvx = ea_y - 1;
+                    pvx = ix - 1;
                 else
-                    pvx = ea_y + 1;
+                    pvx = ix + 1;
 
                 if (vy < 0)
-                    pvy = qa_x - 1;
+                    pvy = iy - 1;
                 else
-                    pvy = qa_x + 1;
+                    pvy = iy + 1;
 
-                float y_new1 = a / b * (dg.GetY(pvy) - ya) + xa;
-                float x_new1 = b / a * (dg.GetX(pvx) - xa) + ya;
+                float x_cross = a / b * (dg.GetY(pvy) - ya) + xa;
+                float y_cross = b / a * (dg.GetX(pvx) - xa) + ya;
 
-                if (Math.Abs(y_new1 - xa) > Math.Abs(dg.GetX(pvx) - xa))
+                if (Math.Abs(x_cross - xa) > Math.Abs(dg.GetX(pvx) - xa))
                 {
                     x_new = dg.GetX(pvx);
-                    y_new = x_new1;
+                    y_new = y_cross;
                 }
                 else
                 {
-                    x_new = y_new1;
+                    x_new = x_cross;
                     y_new = dg.GetY(pvy);
                 }
 
@@ -769,8 +749,8 @@ namespace BlastFurnaceGraphics
         {
             if (geom == null) return;
 
-            float wi = rect.Height;
-            float hi = rect.Width;
+            float wi = rect.Width;
+            float hi = rect.Height;
 
             Rectangle r;
             r = new Rectangle();
@@ -785,63 +765,63 @@ namespace BlastFurnaceGraphics
             s = new PointF(0, 0);
             s = FromImageToWnd(s);
 
-            k = new PointF(hi, wi);
+            k = new PointF(wi, hi);
             k = FromImageToWnd(k);
 
             r = Rectangle.FromLTRB((int)s.X, (int)s.Y, (int)k.X, (int)k.Y);
             g.FillRectangle(Brushes.White, r);
 
 
-            s = FromMathToWnd(new PointF((float)geom.D_Kolosh / 2, (float)geom.GetHeight()), hi, wi, false);
-            k = FromMathToWnd(new PointF((float)-geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)geom.D_Kolosh / 2, (float)geom.GetHeight()), wi, hi, false);
+            k = FromMathToWnd(new PointF((float)-geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), wi, hi, false);
             r = Rectangle.FromLTRB((int)k.X, (int)s.Y, (int)s.X, (int)k.Y); //колошник
             g.DrawRectangle(wall, r);
 
-            s = FromMathToWnd(new PointF((float)geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), wi, hi, false);
             k = new PointF((float)geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl + geom.H_Rasp));
-            k = FromMathToWnd(k, hi, wi, false);
+            k = FromMathToWnd(k, wi, hi, false);
             g.DrawLine(wall, s, k);
 
-            s = FromMathToWnd(new PointF((float)-geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)-geom.D_Kolosh / 2, (float)(geom.GetHeight() - geom.H_Kolosh)), wi, hi, false);
             k = new PointF((float)-geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl + geom.H_Rasp));
-            k = FromMathToWnd(k, hi, wi, false);
+            k = FromMathToWnd(k, wi, hi, false);
             g.DrawLine(wall, s, k);
 
-            s = FromMathToWnd(new PointF((float)geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl + geom.H_Rasp)), hi, wi, false);
-            k = FromMathToWnd(new PointF((float)-geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl + geom.H_Rasp)), wi, hi, false);
+            k = FromMathToWnd(new PointF((float)-geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), wi, hi, false);
             r = Rectangle.FromLTRB((int)k.X, (int)s.Y, (int)s.X, (int)k.Y); //распар
             g.DrawRectangle(wall, r);
 
-            s = FromMathToWnd(new PointF((float)-geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), hi, wi, false);
-            k = FromMathToWnd(new PointF((float)-geom.D_Hearth / 2, (float)geom.H_Hearth), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)-geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), wi, hi, false);
+            k = FromMathToWnd(new PointF((float)-geom.D_Hearth / 2, (float)geom.H_Hearth), wi, hi, false);
             g.DrawLine(wall, s, k);
 
-            s = FromMathToWnd(new PointF((float)geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), hi, wi, false);
-            k = FromMathToWnd(new PointF((float)geom.D_Hearth / 2, (float)geom.H_Hearth), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)geom.D_Rasp / 2, (float)(geom.H_Hearth + geom.H_Zapl)), wi, hi, false);
+            k = FromMathToWnd(new PointF((float)geom.D_Hearth / 2, (float)geom.H_Hearth), wi, hi, false);
             g.DrawLine(wall, s, k);
 
-            s = FromMathToWnd(new PointF((float)geom.D_Hearth / 2, (float)geom.H_Hearth), hi, wi, false);
-            k = FromMathToWnd(new PointF((float)-geom.D_Hearth / 2, 0), hi, wi, false);
+            s = FromMathToWnd(new PointF((float)geom.D_Hearth / 2, (float)geom.H_Hearth), wi, hi, false);
+            k = FromMathToWnd(new PointF((float)-geom.D_Hearth / 2, 0), wi, hi, false);
             r = Rectangle.FromLTRB((int)k.X, (int)s.Y, (int)s.X, (int)k.Y); //горн
             g.DrawRectangle(wall, r);
 
 
             for (int i = 0; i < areas.Count; i++)
             {
-                DrawArea(g, hi, wi, areas[i]);
+                DrawArea(g, wi, hi, areas[i]);
             }
 
 
             for (int j = 0; j < diagrams.Count; j++)
             {
-                DrawDiagram(g, hi, wi, diagrams[j]);
+                DrawDiagram(g, wi, hi, diagrams[j]);
             }
 
 
             for (int n = 0; n < flow_line_diagrams.Count; n++)
             {
                 if(flow_line_diagrams[n].visible)
-                  DrawFlowLinesDiagram(g, hi, wi, flow_line_diagrams[n]);
+                  DrawFlowLinesDiagram(g, wi, hi, flow_line_diagrams[n]);
             }
 
             wall.Dispose();
@@ -855,8 +835,8 @@ namespace BlastFurnaceGraphics
             s = new PointF(0, 0);
             k = new PointF(0, (float)geom.GetHeight());
 
-            s = FromMathToWnd(s, hi, wi, false);
-            k = FromMathToWnd(k, hi, wi, false);
+            s = FromMathToWnd(s, wi, hi, false);
+            k = FromMathToWnd(k, wi, hi, false);
 
             g.DrawLine(axis, s, k);
 
@@ -865,8 +845,8 @@ namespace BlastFurnaceGraphics
                 s = new PointF(0, 0);
                 k = new PointF(0, 0);
 
-                s = FromMathToWnd(s, hi, wi, true);
-                k = FromMathToWndInverse(k, hi, wi, true);
+                s = FromMathToWnd(s, wi, hi, true);
+                k = FromMathToWndInverse(k, wi, hi, true);
 
                 g.DrawLine(axis, s, k);
             }

@@ -33,7 +33,7 @@ namespace BlastFurnaceGraphics
             {
                 if (x1 < x[i + 1] && x1 >= x[i])
                 {
-                    float res = (float)(x1 - x[i]) / (float)(x[i + 1] - x[i]) + (float)i;
+                    float res = (x1 - x[i]) / (x[i + 1] - x[i]) + i;
                     return res;
                 }
             }
@@ -45,7 +45,7 @@ namespace BlastFurnaceGraphics
             {
                 if (y1 < y[i + 1] && y1 >= y[i])
                 {
-                    float res = (float)(y1 - y[i]) / (float)(y[i + 1] - y[i]) + (float)i;
+                    float res = (y1 - y[i]) / (y[i + 1] - y[i]) + i;
                     return res;
                 }
             }
@@ -126,7 +126,7 @@ namespace BlastFurnaceGraphics
         {
             float A = x0;
             float B = y0;
-            float Ai, Bi, v, vx1, vy1, Ax, Bx,ddx, ddy,X1,Y1;
+            float Ai, Bi, v, vx1, vy1, Ax, Bx,ddx, ddy,yCross,xCross;
             float x1, y1;
             float xMax = x.Length > 0 ? x[x.Length - 1] : float.NaN;
             float yMax = y.Length > 0 ? y[y.Length - 1] : float.NaN;
@@ -134,7 +134,6 @@ namespace BlastFurnaceGraphics
             PointF pt2 = new PointF();
             g.TranslateTransform(0,rect.Top + rect.Bottom);
             g.ScaleTransform(1 , -1);
-            int nn = 0;
             System.Collections.Generic.List<PointF> l = new System.Collections.Generic.List<PointF>();
             pt1.X  = A / xMax * rect.Width + rect.Left;
             pt1.Y  = B / yMax * rect.Height + rect.Top;
@@ -164,26 +163,22 @@ namespace BlastFurnaceGraphics
                     Bx = Bi - 1F;
                 else
                     Bx = Bi + 1F;
-                Y1 = ddx / ddy * (GetY(Bx) - B) + A;
-                X1 = ddy / ddx  * (GetX(Ax) - A) + B;
-                if (Math.Abs(Y1 - A) > Math.Abs((GetX(Ax) - A)))
+                xCross = ddx / ddy * (GetY(Bx) - B) + A;
+                yCross = ddy / ddx  * (GetX(Ax) - A) + B;
+                if (Math.Abs(xCross - A) > Math.Abs((GetX(Ax) - A)))
                 {
                     x1 = GetX(Ax);
-                    y1 = X1;
+                    y1 = yCross;
                 }
                 else
                 {
-                    x1 = Y1;
+                    x1 = xCross;
                     y1 = GetY(Bx);
                 }
                 if (float.IsNaN(x1) || float.IsNaN(y1))
                     break;
-                pt1.X = (float)A / xMax * rect.Width + rect.Left;
-                pt1.Y = (float)B / yMax * rect.Height + rect.Top;
-                pt2.X = (float)x1 / xMax * rect.Width + rect.Left;
-                pt2.Y = (float)y1 / yMax * rect.Height + rect.Top;
-                if (pt2.X >= rect.Width)
-                    nn++;
+                pt2.X = x1 / xMax * rect.Width + rect.Left;
+                pt2.Y = y1 / yMax * rect.Height + rect.Top;
                 A = x1;
                 B = y1;
                 l.Add(pt2);

@@ -163,7 +163,7 @@ namespace BlastFurnaceGraphics
 
         public void AddPoint(System.Drawing.PointF p1, System.Drawing.PointF p2)
         {
-            BF_AreaPoint p = new BF_AreaPoint((double)p1.X, (double)p1.Y, (double)p2.Y);
+            BF_AreaPoint p = new BF_AreaPoint(p1.X, p1.Y, p2.Y);
             points.Add(p);
         }
 
@@ -176,7 +176,7 @@ namespace BlastFurnaceGraphics
         {
             System.Drawing.PointF[] RES = new System.Drawing.PointF[this.GetCountOfPoints()];
             for (int i = 0; i < this.GetCountOfPoints(); i++)
-                RES[i] = new PointF((float)points[i].X, (float)this.points[i].H1); ;
+                RES[i] = new PointF((float)points[i].X, (float)this.points[i].H1);
             return RES;
         }
 
@@ -184,7 +184,7 @@ namespace BlastFurnaceGraphics
         {
             System.Drawing.PointF[] RES = new PointF[this.GetCountOfPoints()];
             for (int i = 0; i < this.GetCountOfPoints(); i++)
-                RES[i] = new PointF((float)points[i].X, (float)points[i].H2); ;
+                RES[i] = new PointF((float)points[i].X, (float)points[i].H2);
             return RES;
         }
 

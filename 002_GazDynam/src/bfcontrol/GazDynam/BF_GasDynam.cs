@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Windows.Forms;
 
 
 namespace GazDynam
@@ -132,7 +131,7 @@ namespace GazDynam
 			psm=new double[ir+1,jk+1];//функция тока материала
 			//массивы коэффициентов, относящихся к основным функциям, определенным в соответствующих ячейках (влияют на поведение невязки и скорость прихода к установившемуся режиму)
 			ae=new double[ir,jk]; aw=new double[ir,jk]; an=new double[ir,jk]; ass=new double[ir,jk]; d=new double[ir,jk];
-			//ВАЖНСТВЕННО!!
+			//ВАЖНО!!
 			tg0_1=tg0; tm0_1=tm0; p0_1=p0; dk_1=dk; rom0_1=rom0; dl_1=dl;
 			rkog_1=rkog; zkog_1=zkog; dlkog_1=dlkog;
 			hf_1=hf; df_1=df;
@@ -240,7 +239,7 @@ namespace GazDynam
 				"Среднее давление газа на колошнике: "+pgk.ToString("F0")+" Па"};
 		}
 		
-		private void Pres(double dz3, out double dltpg)//переписано
+		private void Pres(double dz3, out double dltpg)
 		{
 			int i,j;
 			//координаты
@@ -397,10 +396,10 @@ namespace GazDynam
 			{
 				for(i=ik[jf];i<=ik[2];i++)
 				
-				for(j=12;j<=jfv;j+=4)
+				for(j=jfn;j<=jfv;j+=4)
 				{
 					vz[i,j]=0;
-					if(j==12) ps[i,j]=1;
+					if(j==jfn) ps[i,j]=1;
 					else ps[i,j]=0;
 				}
 			}
@@ -408,7 +407,7 @@ namespace GazDynam
 			//фурмы
 			i=ik[jf];
 			double daso=re*ro[i,jf]*vf0*df_1/mu[i,jf];//Рейнольдс в фурмах
-			double kf=0.29d+0.497d*Math.Log(Math.Pow(daso,0.875)*(z[13]-z[12])/df_1);
+			double kf=0.29d+0.497d*Math.Log(Math.Pow(daso,0.875)*(z[13]-z[jfn])/df_1);
 			vr[i,13]=-vf0*kf/Math.Pow(daso,0.125);
 			vr[i,15]=vr[i,13];
 			vr[i,jf]=-vf0*(0.29d+0.497d*Math.Log(0.5*Math.Pow(daso,0.875)))/Math.Pow(daso,0.125);
@@ -416,9 +415,9 @@ namespace GazDynam
 			ps[i,15]=0.5-vf0*(df_1*df_1)*nf*(0.434875d*Math.Log(daso)-0.207d)/(32d*Math.Pow(daso,0.125));//в верхний выход 
 			ps[i,13]=1d-ps[i,15];
 			om[i,jf]=0;
-			om[i,13]=-0.497d*vf0/Math.Pow(daso,0.125)/(z[13]-z[12]);
+			om[i,13]=-0.497d*vf0/Math.Pow(daso,0.125)/(z[13]-z[jfn]);
 			om[i,15]=-om[i,13];//вихрь обратный в верхнем выходе
-			om[i,12]=0;
+			om[i,jfn]=0;
 			om[i,jfv]=0;
 		}
 		
@@ -537,8 +536,6 @@ namespace GazDynam
 		private void Omkf1()
 		{
 			//метод Гаусса-Зейделя
-			int param=0;//счетчик
-			
 			for(int j=2;j<=jh;j++)
 				for(int i=2;i<=ik[j]-1;i++)
 			{			
@@ -613,7 +610,6 @@ namespace GazDynam
 					q2=1.75d*ac*ro[i,j+1]/Math.Pow(eps[i,j+1],2);
 					q3=Math.Sqrt(Math.Pow(vr[i,j+1],2)+Math.Pow(vz[i,j+1],2));
 					double ksiup=q1+q2*q3;
-					if(double.IsNaN(ksiup)) param++;
 					//5-я зона
 					ac=(1d-eps[i,j-1])/(eps[i,j-1]*dk_1*form);
 					q1=150d*mu[i,j-1]*ac*ac/re/eps[i,j-1];
@@ -630,11 +626,10 @@ namespace GazDynam
 				an[i,j]=n/aj;
 				ass[i,j]=o/aj;
 				d[i,j]=ab/aj;
-				if(double.IsNaN(ass[i,j])) param++;
 			}
 		}
 		
-		private void PGKF1()//переписано
+		private void PGKF1()
 		{
 			//метод Гаусса-Зейделя
 			int i,j;
@@ -883,10 +878,9 @@ namespace GazDynam
 			}
 		}
 		
-		private void PSKF1()//переписано
+		private void PSKF1()
 		{
 			//метод Гаусса-Зейделя
-			int param=0;
 			for(int j=2;j<=jh;j++)
 				for(int i=2;i<=ik[j]-1;i++)
 			{
@@ -907,7 +901,6 @@ namespace GazDynam
 				an[i,j]=i2/l;
 				ass[i,j]=j2/l;
 				d[i,j]=-k * om[i,j]/(8d*l);
-				if(double.IsNaN(d[i,j])) param++;
 			}
 			
 		}
@@ -944,14 +937,14 @@ namespace GazDynam
 			//vertikal koordinata I-go gorizonalnogo nomera fyrmennoi zony
 			for(j=ig;j<=jfv;j++) z[j]=hf_1-0.5*df_1+0.25*df_1*(j-ig);
 			//vertikal koordinata I-go gorizontal'nogo nomera у горна
-			for(j=2;j<=ig-1;j++) z[j]=z[j-1]+z[12]/6.03*Math.Pow(0.87,j-2);
+			for(j=2;j<=ig-1;j++) z[j]=z[j-1]+z[ig]/6.03*Math.Pow(0.87,j-2);
 			//вертикал
 			for(j=jfv+1;j<=jg-1;j++) z[j]=z[j-1]+(hg-z[jfv])*Math.Pow(1.8,j-(jfv+1))/11.872;
 			for(j=jg+1;j<=jz-1;j++) z[j]=z[j-1]+hz/6;
 			for(j=jz+1;j<=jr-1;j++) z[j]=z[j-1]+hr/3.31*Math.Pow(1.1,j-(jz+1));
 			
 			//шахта
-			double tg=hh/(rr-r[6]);
+			double tg=hh/(rr-r[ih]);
 			
 			for(j=jh-1;j>=jr+1;j--) z[j]=z[jr]+(rr-r[jh+ih-j])*tg;
 			
@@ -1114,7 +1107,7 @@ namespace GazDynam
 			}
 		}
 		
-		private void TGKF1()//переписано
+		private void TGKF1()
 		{
 			//метод Гаусса-Зейделя
 			int i,j;
@@ -1407,7 +1400,7 @@ namespace GazDynam
 			}
 		}
 		
-		private void VELG1()//переписано
+		private void VELG1()
 		{
 			//анализ сеточных функций
 			int i,j;

@@ -201,7 +201,7 @@ namespace BlastFurnaceGraphics
             return pt;
         }
 
-        //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с овального борта и горна 
+        //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с распара и горна 
         protected PointF GetExtrapolationPointOnRaspar(PointF[] pts)
         {
             PointF pt = new PointF();
@@ -243,7 +243,7 @@ namespace BlastFurnaceGraphics
             return pt;
         }
 
-        //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с овального борта и горна 
+        //расчет точки, которая должна быть использована для замыкания с него серии точек, отображающих эпюру с распара и горна 
         protected PointF GetExtrapolationPointOnBorder(PointF[] pts)
         {
             PointF pt = new PointF();
@@ -292,11 +292,11 @@ namespace BlastFurnaceGraphics
 
                     if (pt.Y > (float)(geom.H_Zapl + geom.h_furm))
                     {
-                        //получить точку расчетом продолжения на овальном борту
+                        //получить точку расчетом продолжения на распаре
                         pt = GetExtrapolationPointOnRaspar(pts);
                     }
 
-                    //получить точку расчетом продолжения на валу
+                    //получить точку расчетом продолжения на шахте
                     if (pt.Y > (float)(geom.H_Zapl + geom.H_Rasp + geom.h_furm))
                         pt = GetExtrapolationPointOnShaft(pts);
 
@@ -875,7 +875,7 @@ namespace BlastFurnaceGraphics
             if (factor > 20.0f) factor = 20.0f;
         }
 
-        //Удалить вывод
+        //Отдалить вывод
         public void ScaleDown(float d)
         {
             factor -= d;
